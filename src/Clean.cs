@@ -42,6 +42,7 @@ namespace Foo
                 {
                     // A nested match is already gone once its parent has been deleted recursively,
                     // so the check skips it, and "Deleted" is still printed for it.
+                    d.Refresh();
                     if (d.Exists)
                     {
                         d.Delete(true);
