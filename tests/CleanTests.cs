@@ -21,6 +21,11 @@ namespace Foo.Tests
             return Path.Combine(root, dir);
         }
 
+        private void Make(params string[] dirs)
+        {
+            Array.ForEach(dirs, d => Directory.CreateDirectory(Under(d)));
+        }
+
         // Runs the built program in a process of its own, as a user does, and returns its lines.
         private static string[] Run(params string[] args)
         {
@@ -34,7 +39,8 @@ namespace Foo.Tests
         public void DeletesTheFourFoldersAtAnyDepth()
         {
             string[] gone = { "bin", "a/obj", "a/b/Debug", "a/b/c/Release" };
-            Array.ForEach(gone.Append("a/keep").ToArray(), d => Directory.CreateDirectory(Under(d)));
+            Make(gone);
+            Make("a/keep");
             File.WriteAllText(Under("a/b/keep.txt"), "");
 
             string[] lines = Run(root);
@@ -48,7 +54,7 @@ namespace Foo.Tests
         [Fact]
         public void MatchesCaseSensitivelyAndReportsNestedMatchAsDeleted()
         {
-            Array.ForEach(new[] { "BIN", "debug", "obj/Debug" }, d => Directory.CreateDirectory(Under(d)));
+            Make("BIN", "debug", "obj/Debug");
 
             Assert.Equal(new[] { "Deleted " + Under("obj"), "Deleted " + Under("obj/Debug"), Closing }, Run(root));
             Assert.True(Directory.Exists(Under("BIN")) && Directory.Exists(Under("debug")));
