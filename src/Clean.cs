@@ -6,11 +6,11 @@ namespace Foo
 
     public class Clean
     {
-        private static ArrayList FilesToDelete;
+        private static ArrayList DirectoriesToDelete;
 
         static Clean()
         {
-            FilesToDelete = new ArrayList();
+            DirectoriesToDelete = new ArrayList();
         }
 
         static void CleanDirectory(DirectoryInfo directory)
@@ -22,7 +22,7 @@ namespace Foo
             // If the folder is named like one of the targets, mark it for deletion. 
             if(Array.IndexOf(dirs, directory.Name) >= 0 )
             {
-                FilesToDelete.Add(directory);
+                DirectoriesToDelete.Add(directory);
             }
 
             // Check the subdirectories.
@@ -36,7 +36,7 @@ namespace Foo
 
         static void DeleteDirectories()
         {
-            foreach (DirectoryInfo d in FilesToDelete)
+            foreach (DirectoryInfo d in DirectoriesToDelete)
             {
                 try
                 {
